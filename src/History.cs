@@ -131,6 +131,11 @@ namespace RSGD45MM_Monitor_Software
                 Read read = new Read();
 
                 int[] RegisterRead = read.ReadRegister(port, (byte)Address, 0xC0, i, 0x00, 0x40);
+                // A failed read has already been reported by Form1.Error(); nothing is decoded or saved.
+                if (RegisterRead.Length == 1)
+                {
+                    return;
+                }
 
                 DecodeSet(4 * i, RegisterRead);
             }
