@@ -48,8 +48,6 @@ def main():
     master, slave = os.openpty()
     tty.setraw(master)
     tty.setraw(slave)
-    if os.path.lexists(link):
-        os.remove(link)
     os.symlink(os.ttyname(slave), link)
     signal.signal(signal.SIGTERM, lambda *_: sys.exit(0))
     received = b""
