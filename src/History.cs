@@ -174,7 +174,7 @@ namespace RSGD45MM_Monitor_Software
             {
                 factor = 0 + 32 * i;
            
-            HistoryMatrix[History_Start_Row, 0] = Convert.ToString((Set[2 + factor] >> 5) + Set[1 + factor] + Set[0 + factor]);
+            HistoryMatrix[History_Start_Row, 0] = Convert.ToString((Set[2 + factor] >> 5) + (Set[1 + factor] << 3) + (Set[0 + factor] << 11));
             // Eight bits come from the low five of byte 2 and the top three of byte 3, offset by
             // 423 and divided by 10 with integer truncation; a raw 77 gives (77 + 423) / 10 = 50.
             HistoryMatrix[History_Start_Row, 1] = Convert.ToString((((Set[2 + factor] & 0b00011111) << 3) + (Set[3 + factor] >> 5) + 423) / 10);
@@ -193,18 +193,18 @@ namespace RSGD45MM_Monitor_Software
             HistoryMatrix[History_Start_Row, 7] = CodeH[(Set[6+factor] & 0b00110000) >> 4];
             // Three bits give 0 to 7, but CodeI holds only 0 to 6, so 7 yields an empty cell.
             HistoryMatrix[History_Start_Row, 8] = CodeI[(Set[6 + factor] & 0b00001110) >> 1];
-            HistoryMatrix[History_Start_Row, 9] = Convert.ToString(((Set[6 + factor] & 0b00000001) << 7) + Set[7 + factor]);
+            HistoryMatrix[History_Start_Row, 9] = Convert.ToString(((Set[6 + factor] & 0b00000001) << 8) + Set[7 + factor]);
 
             HistoryMatrix[History_Start_Row, 10] = Convert.ToString(Set[8 + factor] >> 5);
-            HistoryMatrix[History_Start_Row, 11] = Convert.ToString(((Set[8 + factor] & 0b00011111) << 3) + Set[9 + factor]);
-            HistoryMatrix[History_Start_Row, 12] = Convert.ToString((Set[11 + factor] >> 6) + Set[10 + factor]);
-            // This uses the same 8-bit split as columns 4 and 5, here the low six bits of byte 11
-            // with the top two of byte 12.
-            HistoryMatrix[History_Start_Row, 13] = Convert.ToString(((Set[11 + factor] & 0b00111111) << 2) + (Set[12 + factor] >> 4));
-            HistoryMatrix[History_Start_Row, 14] = Convert.ToString(((Set[12 + factor] & 0b00001111) << 4) + (Set[13 + factor] >> 2));
+            HistoryMatrix[History_Start_Row, 11] = Convert.ToString(((Set[8 + factor] & 0b00011111) << 8) + Set[9 + factor]);
+            HistoryMatrix[History_Start_Row, 12] = Convert.ToString((Set[11 + factor] >> 6) + (Set[10 + factor] << 2));
+            // Bytes 10 to 13 hold three 10-bit values and a 2-bit one: this is the low six bits of
+            // byte 11 above the top four of byte 12.
+            HistoryMatrix[History_Start_Row, 13] = Convert.ToString(((Set[11 + factor] & 0b00111111) << 4) + (Set[12 + factor] >> 4));
+            HistoryMatrix[History_Start_Row, 14] = Convert.ToString(((Set[12 + factor] & 0b00001111) << 6) + (Set[13 + factor] >> 2));
             HistoryMatrix[History_Start_Row, 15] = CodeP[Set[13 + factor] & 0b00000011];
-            HistoryMatrix[History_Start_Row, 16] = Convert.ToString(Set[14 + factor] + Set[15 + factor]);
-            HistoryMatrix[History_Start_Row, 17] = Convert.ToString(Set[16 + factor] + Set[17 + factor]);
+            HistoryMatrix[History_Start_Row, 16] = Convert.ToString((Set[14 + factor] << 8) + Set[15 + factor]);
+            HistoryMatrix[History_Start_Row, 17] = Convert.ToString((Set[16 + factor] << 8) + Set[17 + factor]);
             HistoryMatrix[History_Start_Row, 18] = Convert.ToString(Set[18 + factor]);
             HistoryMatrix[History_Start_Row, 19] = Convert.ToString(Set[19 + factor]);
             HistoryMatrix[History_Start_Row, 20] = Convert.ToString(Set[20 + factor]);
@@ -213,12 +213,12 @@ namespace RSGD45MM_Monitor_Software
             // These are the top three bits of byte 22; index 7 has no entry and yields an empty
             // cell.
             HistoryMatrix[History_Start_Row, 22] = CodeW[(Set[22 + factor] & 0b11100000) >> 5];
-            HistoryMatrix[History_Start_Row, 23] = Convert.ToString(((Set[22 + factor] & 0b00011111) << 3) + Set[23 + factor]);
+            HistoryMatrix[History_Start_Row, 23] = Convert.ToString(((Set[22 + factor] & 0b00011111) << 8) + Set[23 + factor]);
 
             HistoryMatrix[History_Start_Row, 24] = CodeV[(Set[24 + factor] & 0b11000000) >> 6];
-            HistoryMatrix[History_Start_Row, 25] = Convert.ToString(((Set[24 + factor] & 0b00111111) << 2) + (Set[25 + factor] >> 4));
-            HistoryMatrix[History_Start_Row, 26] = Convert.ToString(((Set[25 + factor] & 0b00001111) << 4) + (Set[26 + factor] >> 2));
-            HistoryMatrix[History_Start_Row, 27] = Convert.ToString(((Set[26 + factor] & 0b00000011) << 6) + Set[27 + factor]);
+            HistoryMatrix[History_Start_Row, 25] = Convert.ToString(((Set[24 + factor] & 0b00111111) << 4) + (Set[25 + factor] >> 4));
+            HistoryMatrix[History_Start_Row, 26] = Convert.ToString(((Set[25 + factor] & 0b00001111) << 6) + (Set[26 + factor] >> 2));
+            HistoryMatrix[History_Start_Row, 27] = Convert.ToString(((Set[26 + factor] & 0b00000011) << 8) + Set[27 + factor]);
             HistoryMatrix[History_Start_Row, 28] = Convert.ToString(Set[28 + factor]);
             HistoryMatrix[History_Start_Row, 29] = Convert.ToString(Set[29 + factor]);
             HistoryMatrix[History_Start_Row, 30] = Convert.ToString(Set[30 + factor]);

@@ -53,7 +53,7 @@ namespace RSGD45MM_Monitor_Software
                 System.Threading.Thread.Sleep(timeswait);
                 Retries++;
             }
-            if (Retries == 5)
+            if ((Retries == 5) & (port.BytesToRead != Response))
             {
                 // Expects an open form named "Form1".
                 Form1 myForm = (Form1)Application.OpenForms["Form1"];

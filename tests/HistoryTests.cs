@@ -21,11 +21,15 @@ public class HistoryTests : DeviceTest
             for (int record = 0; record < 4; record++)
             {
                 int factor = 32 * record;
-                Set[1 + factor] = 40 - (4 * block + record); // start numbers 40 down to 9
-                Set[2 + factor] = 77 >> 3;                    // frequency field 77
-                Set[3 + factor] = (77 & 7) << 5 | 0b01 << 3;  // voltage bits 01
-                Set[6 + factor] = 7 << 1;                     // up position 7
-                Set[31 + factor] = 7 << 4;                    // state nibble 7
+                int start = 2319 - 9 * (4 * block + record);  // start numbers 2319 down to 2040
+                Set[0 + factor] = start >> 11;
+                Set[1 + factor] = (start >> 3) & 0xFF;
+                Set[2 + factor] = (start & 7) << 5 | 77 >> 3;  // frequency field 77
+                Set[3 + factor] = (77 & 7) << 5 | 0b01 << 3;   // voltage bits 01
+                Set[6 + factor] = 7 << 1 | 1;                  // up position 7, Ysp(NO) 256 + byte 7
+                int[] Fields = { 200, 0b010_00011, 200, 100, 0b01_000011, 0b1011_0101, 0b111111_10, 1, 44, 2, 3 };
+                Array.Copy(Fields, 0, Set, 7 + factor, Fields.Length);
+                Set[31 + factor] = 7 << 4;                     // state nibble 7
             }
             history.DecodeSet(4 * block, Set);
         }
@@ -42,9 +46,11 @@ public class HistoryTests : DeviceTest
         Assert.Equal("Detail", header[32]);
         Assert.Equal(33, lines.Length);
         string[] first = lines[1].Split(',');
-        Assert.Equal(new[] { "9", "50", "400V" }, first.Take(3));
+        Assert.Equal(new[] { "2040", "50", "400V" }, first.Take(3));
         Assert.Equal("", first[8]);
+        // Ysp(NO), FLC setting, Ysp(EOR), the three RUP currents, HP, tFSR and tFCC.
+        Assert.Equal(new[] { "456", "2", "968", "401", "59", "383", "2", "300", "515" }, first.Skip(9).Take(9));
         Assert.Equal("Dry run", first[31]);
-        Assert.Equal(Enumerable.Range(9, 32).Select(n => n.ToString()), lines.Skip(1).Select(line => line.Split(',')[0]));
+        Assert.Equal(Enumerable.Range(0, 32).Select(n => (2040 + 9 * n).ToString()), lines.Skip(1).Select(line => line.Split(',')[0]));
     }
 }
