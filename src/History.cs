@@ -25,7 +25,7 @@ namespace RSGD45MM_Monitor_Software
     /// </summary>
     class History
     {
-        private int factor = 0;
+        private int offset = 0;
 
         /// <summary>
         /// DecodeSet fills rows 0 to 31 and columns 0 to 32; the column order must match the
@@ -172,61 +172,61 @@ namespace RSGD45MM_Monitor_Software
             // Record i of the block starts at byte 32 * i.
             for (int i = 0; i < 4; i++)
             {
-                factor = 0 + 32 * i;
+                offset = 32 * i;
            
-            HistoryMatrix[History_Start_Row, 0] = Convert.ToString((Set[2 + factor] >> 5) + (Set[1 + factor] << 3) + (Set[0 + factor] << 11));
+            HistoryMatrix[History_Start_Row, 0] = Convert.ToString((Set[2 + offset] >> 5) + (Set[1 + offset] << 3) + (Set[offset] << 11));
             // Eight bits come from the low five of byte 2 and the top three of byte 3, offset by
             // 423 and divided by 10 with integer truncation; a raw 77 gives (77 + 423) / 10 = 50.
-            HistoryMatrix[History_Start_Row, 1] = Convert.ToString((((Set[2 + factor] & 0b00011111) << 3) + (Set[3 + factor] >> 5) + 423) / 10);
+            HistoryMatrix[History_Start_Row, 1] = Convert.ToString((((Set[2 + offset] & 0b00011111) << 3) + (Set[3 + offset] >> 5) + 423) / 10);
             // Bits 4-3 of byte 3 select one of four voltage texts.
-            HistoryMatrix[History_Start_Row, 2] = CodeC[(Set[3 + factor] & 0b00011000) >> 3];
-            HistoryMatrix[History_Start_Row, 3] = CodeD[(Set[3 + factor] & 0b00000100) >> 2];
+            HistoryMatrix[History_Start_Row, 2] = CodeC[(Set[3 + offset] & 0b00011000) >> 3];
+            HistoryMatrix[History_Start_Row, 3] = CodeD[(Set[3 + offset] & 0b00000100) >> 2];
             // The low two bits of byte 3 are the top of an 8-bit value and the top six of byte 4
             // are the rest; 1 and 0x08 give 64 + 2 = 66.
-            HistoryMatrix[History_Start_Row, 4] = Convert.ToString((Set[4 + factor] >> 2) + ((Set[3 + factor] & 0b00000011) << 6));
-            HistoryMatrix[History_Start_Row, 5] = Convert.ToString((Set[5 + factor] >> 2) + ((Set[4 + factor] & 0b00000011) << 6));
+            HistoryMatrix[History_Start_Row, 4] = Convert.ToString((Set[4 + offset] >> 2) + ((Set[3 + offset] & 0b00000011) << 6));
+            HistoryMatrix[History_Start_Row, 5] = Convert.ToString((Set[5 + offset] >> 2) + ((Set[4 + offset] & 0b00000011) << 6));
             // This four-bit index is the low two bits of byte 5 above the top two of byte 6, so it
             // runs from 0 to 15.
-            HistoryMatrix[History_Start_Row, 6] = CodeG[((Set[5 + factor] & 0b00000011) << 2) + (Set[6 + factor] >> 6)];
+            HistoryMatrix[History_Start_Row, 6] = CodeG[((Set[5 + offset] & 0b00000011) << 2) + (Set[6 + offset] >> 6)];
 
 
-            HistoryMatrix[History_Start_Row, 7] = CodeH[(Set[6+factor] & 0b00110000) >> 4];
+            HistoryMatrix[History_Start_Row, 7] = CodeH[(Set[6+offset] & 0b00110000) >> 4];
             // Three bits give 0 to 7, but CodeI holds only 0 to 6, so 7 yields an empty cell.
-            HistoryMatrix[History_Start_Row, 8] = CodeI[(Set[6 + factor] & 0b00001110) >> 1];
-            HistoryMatrix[History_Start_Row, 9] = Convert.ToString(((Set[6 + factor] & 0b00000001) << 8) + Set[7 + factor]);
+            HistoryMatrix[History_Start_Row, 8] = CodeI[(Set[6 + offset] & 0b00001110) >> 1];
+            HistoryMatrix[History_Start_Row, 9] = Convert.ToString(((Set[6 + offset] & 0b00000001) << 8) + Set[7 + offset]);
 
-            HistoryMatrix[History_Start_Row, 10] = Convert.ToString(Set[8 + factor] >> 5);
-            HistoryMatrix[History_Start_Row, 11] = Convert.ToString(((Set[8 + factor] & 0b00011111) << 8) + Set[9 + factor]);
-            HistoryMatrix[History_Start_Row, 12] = Convert.ToString((Set[11 + factor] >> 6) + (Set[10 + factor] << 2));
+            HistoryMatrix[History_Start_Row, 10] = Convert.ToString(Set[8 + offset] >> 5);
+            HistoryMatrix[History_Start_Row, 11] = Convert.ToString(((Set[8 + offset] & 0b00011111) << 8) + Set[9 + offset]);
+            HistoryMatrix[History_Start_Row, 12] = Convert.ToString((Set[11 + offset] >> 6) + (Set[10 + offset] << 2));
             // Bytes 10 to 13 hold three 10-bit values and a 2-bit one: this is the low six bits of
             // byte 11 above the top four of byte 12.
-            HistoryMatrix[History_Start_Row, 13] = Convert.ToString(((Set[11 + factor] & 0b00111111) << 4) + (Set[12 + factor] >> 4));
-            HistoryMatrix[History_Start_Row, 14] = Convert.ToString(((Set[12 + factor] & 0b00001111) << 6) + (Set[13 + factor] >> 2));
-            HistoryMatrix[History_Start_Row, 15] = CodeP[Set[13 + factor] & 0b00000011];
-            HistoryMatrix[History_Start_Row, 16] = Convert.ToString((Set[14 + factor] << 8) + Set[15 + factor]);
-            HistoryMatrix[History_Start_Row, 17] = Convert.ToString((Set[16 + factor] << 8) + Set[17 + factor]);
-            HistoryMatrix[History_Start_Row, 18] = Convert.ToString(Set[18 + factor]);
-            HistoryMatrix[History_Start_Row, 19] = Convert.ToString(Set[19 + factor]);
-            HistoryMatrix[History_Start_Row, 20] = Convert.ToString(Set[20 + factor]);
-            HistoryMatrix[History_Start_Row, 21] = Convert.ToString(Set[21 + factor]);
+            HistoryMatrix[History_Start_Row, 13] = Convert.ToString(((Set[11 + offset] & 0b00111111) << 4) + (Set[12 + offset] >> 4));
+            HistoryMatrix[History_Start_Row, 14] = Convert.ToString(((Set[12 + offset] & 0b00001111) << 6) + (Set[13 + offset] >> 2));
+            HistoryMatrix[History_Start_Row, 15] = CodeP[Set[13 + offset] & 0b00000011];
+            HistoryMatrix[History_Start_Row, 16] = Convert.ToString((Set[14 + offset] << 8) + Set[15 + offset]);
+            HistoryMatrix[History_Start_Row, 17] = Convert.ToString((Set[16 + offset] << 8) + Set[17 + offset]);
+            HistoryMatrix[History_Start_Row, 18] = Convert.ToString(Set[18 + offset]);
+            HistoryMatrix[History_Start_Row, 19] = Convert.ToString(Set[19 + offset]);
+            HistoryMatrix[History_Start_Row, 20] = Convert.ToString(Set[20 + offset]);
+            HistoryMatrix[History_Start_Row, 21] = Convert.ToString(Set[21 + offset]);
 
             // These are the top three bits of byte 22; index 7 has no entry and yields an empty
             // cell.
-            HistoryMatrix[History_Start_Row, 22] = CodeW[(Set[22 + factor] & 0b11100000) >> 5];
-            HistoryMatrix[History_Start_Row, 23] = Convert.ToString(((Set[22 + factor] & 0b00011111) << 8) + Set[23 + factor]);
+            HistoryMatrix[History_Start_Row, 22] = CodeW[(Set[22 + offset] & 0b11100000) >> 5];
+            HistoryMatrix[History_Start_Row, 23] = Convert.ToString(((Set[22 + offset] & 0b00011111) << 8) + Set[23 + offset]);
 
-            HistoryMatrix[History_Start_Row, 24] = CodeV[(Set[24 + factor] & 0b11000000) >> 6];
-            HistoryMatrix[History_Start_Row, 25] = Convert.ToString(((Set[24 + factor] & 0b00111111) << 4) + (Set[25 + factor] >> 4));
-            HistoryMatrix[History_Start_Row, 26] = Convert.ToString(((Set[25 + factor] & 0b00001111) << 6) + (Set[26 + factor] >> 2));
-            HistoryMatrix[History_Start_Row, 27] = Convert.ToString(((Set[26 + factor] & 0b00000011) << 8) + Set[27 + factor]);
-            HistoryMatrix[History_Start_Row, 28] = Convert.ToString(Set[28 + factor]);
-            HistoryMatrix[History_Start_Row, 29] = Convert.ToString(Set[29 + factor]);
-            HistoryMatrix[History_Start_Row, 30] = Convert.ToString(Set[30 + factor]);
+            HistoryMatrix[History_Start_Row, 24] = CodeV[(Set[24 + offset] & 0b11000000) >> 6];
+            HistoryMatrix[History_Start_Row, 25] = Convert.ToString(((Set[24 + offset] & 0b00111111) << 4) + (Set[25 + offset] >> 4));
+            HistoryMatrix[History_Start_Row, 26] = Convert.ToString(((Set[25 + offset] & 0b00001111) << 6) + (Set[26 + offset] >> 2));
+            HistoryMatrix[History_Start_Row, 27] = Convert.ToString(((Set[26 + offset] & 0b00000011) << 8) + Set[27 + offset]);
+            HistoryMatrix[History_Start_Row, 28] = Convert.ToString(Set[28 + offset]);
+            HistoryMatrix[History_Start_Row, 29] = Convert.ToString(Set[29 + offset]);
+            HistoryMatrix[History_Start_Row, 30] = Convert.ToString(Set[30 + offset]);
 
             // The high nibble of byte 31 is the state code; the low nibble is written as a number
             // in the next column.
-            HistoryMatrix[History_Start_Row, 31] = CodeAF[(Set[31 + factor] & 0b11110000) >> 4];
-            HistoryMatrix[History_Start_Row, 32] = Convert.ToString(Set[31 + factor] & 0b00001111);
+            HistoryMatrix[History_Start_Row, 31] = CodeAF[(Set[31 + offset] & 0b11110000) >> 4];
+            HistoryMatrix[History_Start_Row, 32] = Convert.ToString(Set[31 + offset] & 0b00001111);
 
             // This moves to the next row for the next record; the parameter is a copy, so the
             // caller's value is unchanged.

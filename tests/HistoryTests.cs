@@ -20,16 +20,16 @@ public class HistoryTests : DeviceTest
             int[] Set = new int[128];
             for (int record = 0; record < 4; record++)
             {
-                int factor = 32 * record;
+                int offset = 32 * record;
                 int start = 2319 - 9 * (4 * block + record);  // start numbers 2319 down to 2040
-                Set[0 + factor] = start >> 11;
-                Set[1 + factor] = (start >> 3) & 0xFF;
-                Set[2 + factor] = (start & 7) << 5 | 77 >> 3;  // frequency field 77
-                Set[3 + factor] = (77 & 7) << 5 | 0b01 << 3;   // voltage bits 01
-                Set[6 + factor] = 7 << 1 | 1;                  // up position 7, Ysp(NO) 256 + byte 7
+                Set[offset] = start >> 11;
+                Set[1 + offset] = (start >> 3) & 0xFF;
+                Set[2 + offset] = (start & 7) << 5 | 77 >> 3;  // frequency field 77
+                Set[3 + offset] = (77 & 7) << 5 | 0b01 << 3;   // voltage bits 01
+                Set[6 + offset] = 7 << 1 | 1;                  // up position 7, Ysp(NO) 256 + byte 7
                 int[] Fields = { 200, 0b010_00011, 200, 100, 0b01_000011, 0b1011_0101, 0b111111_10, 1, 44, 2, 3 };
-                Array.Copy(Fields, 0, Set, 7 + factor, Fields.Length);
-                Set[31 + factor] = 7 << 4;                     // state nibble 7
+                Array.Copy(Fields, 0, Set, 7 + offset, Fields.Length);
+                Set[31 + offset] = 7 << 4;                     // state nibble 7
             }
             history.DecodeSet(4 * block, Set);
         }
