@@ -29,13 +29,13 @@ namespace RSGD45MM_Monitor_Software
 
         /// <summary>
         /// DecodeSet fills rows 0 to 31 and columns 0 to 32; the column order must match the
-        /// headings in Variables.
+        /// entries of Headings.
         /// </summary>
         private string[,] HistoryMatrix = new string[33, 34];
         /// <summary>
         /// These 33 headings form the CSV header; position n names column n of HistoryMatrix.
         /// </summary>
-        private string[] Variables = {"Start Number","Frequency","System Voltage","Phase Sequence","Time since last start","Time since last stop","D_A_O_P","Up type","Up position","Ysp(NO)","FLC setting","Ysp(EOR)","Max_ILM_rms_RUP","Max_ILS_rms_RUP","Max_IL3_rms_RUP","HP","tFSR","tFCC","Min_VLx_rms_RUP","Max_ILM_rms_BYP","Max_ILS_rms_BYP","Max_IL3_rms_BYP","Down position","tRDN","DN_type","Max_ILM_rms_RDN","Max_ILS_rms_RDN","Max_IL3_rms_RDN","Tntc(max)","Tvj(max)","Tcu(max)","State","Detail" };
+        private string[] Headings = {"Start Number","Frequency","System Voltage","Phase Sequence","Time since last start","Time since last stop","D_A_O_P","Up type","Up position","Ysp(NO)","FLC setting","Ysp(EOR)","Max_ILM_rms_RUP","Max_ILS_rms_RUP","Max_IL3_rms_RUP","HP","tFSR","tFCC","Min_VLx_rms_RUP","Max_ILM_rms_BYP","Max_ILS_rms_BYP","Max_IL3_rms_BYP","Down position","tRDN","DN_type","Max_ILM_rms_RDN","Max_ILS_rms_RDN","Max_IL3_rms_RDN","Tntc(max)","Tvj(max)","Tcu(max)","State","Detail" };
         /// <summary>
         /// The lookup tables are filled before any block is decoded, because DecodeSet indexes them
         /// directly.
@@ -140,13 +140,13 @@ namespace RSGD45MM_Monitor_Software
                 DecodeSet(4 * i, RegisterRead);
             }
             // The dialog opens only after all eight reads; if it is cancelled, nothing is written.
-            SaveFileDialog w = new SaveFileDialog();
-            w.Filter = "CSV(*.csv)|*.csv";
-            if (w.ShowDialog() == DialogResult.OK)
+            SaveFileDialog saveDialog = new SaveFileDialog();
+            saveDialog.Filter = "CSV(*.csv)|*.csv";
+            if (saveDialog.ShowDialog() == DialogResult.OK)
             {
                 // Passing false overwrites an existing file; the using block flushes and closes it
                 // even if writing throws.
-                using (StreamWriter sw = new StreamWriter(w.FileName, false, Encoding.GetEncoding("Windows-1252")))
+                using (StreamWriter sw = new StreamWriter(saveDialog.FileName, false, Encoding.GetEncoding("Windows-1252")))
                 {
                     WriteInExcel(sw);
                 }
@@ -241,18 +241,18 @@ namespace RSGD45MM_Monitor_Software
         public void WriteInExcel(StreamWriter sw)
         {
 
-            for (int i = 0; i < Variables.Length; i++)
+            for (int i = 0; i < Headings.Length; i++)
             {
                 // Every heading and cell is followed by a comma, so header and data lines end
                 // alike and keep the same column count; cells are not quoted, and the lookup texts
                 // contain no commas.
-                sw.Write(Variables[i] + ",");
+                sw.Write(Headings[i] + ",");
             }
             sw.WriteLine();
 
             int j = 0;
             int k = 0;
-            int a = 32;
+            int rows = 32;
             int b = 0;
             int width = 33;
             string[] temp = new string[width];
@@ -260,9 +260,9 @@ namespace RSGD45MM_Monitor_Software
             // Bubble sort ascending on column 0. Rows swap only on a strict less-than, so equal
             // start numbers keep their read order. Convert.ToInt32 turns a null cell into 0 and
             // throws on non-numeric text.
-            for (j = 0; j < a-1; j++)
+            for (j = 0; j < rows-1; j++)
             {
-                for (k = a-1; k > j; k--)
+                for (k = rows-1; k > j; k--)
                 {
                     if (Convert.ToInt32(HistoryMatrix[k,0]) < Convert.ToInt32(HistoryMatrix[k-1,0]))
                     {
@@ -278,9 +278,9 @@ namespace RSGD45MM_Monitor_Software
                 }
             }
 
-            for (int row = 0; row < 32; row++)
+            for (int row = 0; row < rows; row++)
             {
-                for (int column = 0; column < 33; column++)
+                for (int column = 0; column < width; column++)
                 {
                     sw.Write(HistoryMatrix[row, column] + ",");
                 }
