@@ -1,13 +1,6 @@
 using System;
 using System.Text;
 
-
-
-
-
-
-
-
 #region
 using System.IO.Ports;
 using System.Windows.Forms;
@@ -130,7 +123,7 @@ namespace RSGD45MM_Monitor_Software
             {
                 Read read = new Read();
 
-                int[] RegisterRead = read.ReadRegister(port, (byte)Address, 0xC0, i, 0x00, 0x40);
+                int[] RegisterRead = read.ReadRegister(port, Address, 0xC0, i, 0x00, 0x40);
                 // A failed read has already been reported by Form1.Error(); nothing is decoded or saved.
                 if (RegisterRead.Length == 1)
                 {
