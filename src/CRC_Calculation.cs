@@ -30,8 +30,7 @@ namespace RSGD45MM_Monitor_Software
                 }
             }
 
-            byte[] CRCarray = { (byte)(CRC & 0xFF), (byte)(CRC >> 8) };
-            return CRCarray;
+            return new byte[] { (byte)(CRC & 0xFF), (byte)(CRC >> 8) };
         }
     }
 }

@@ -59,8 +59,7 @@ namespace RSGD45MM_Monitor_Software
                 Form1 myForm = (Form1)Application.OpenForms["Form1"];
                 myForm.Error();
                 // A one-element array holding 9999 signals a failed read.
-                int[] Answer = { 9999 };
-                return Answer;
+                return new int[] { 9999 };
             }
 
             int[] RegisterRead_int = new int[Response];
